@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace MobileControls.Controls
+{
+    public class ListViewNoScroll : ListView
+    {
+        public ListViewNoScroll()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using Rg.Plugins.Popup.Pages;
+using Xamarin.Forms;
+
+namespace MobileControls.Controls
+{
+    public class MobileControlsBasePopupPage : PopupPage
+    {
+        public MobileControlsBasePopupPage()
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace MobileControls.Controls
+{
+    public class PortraitPage : ContentPage
+    {
+        public PortraitPage()
+        {
+        }
+    }
+}
