@@ -4,6 +4,7 @@ using MobileControls.Common.Utils;
 using Syncfusion.SfPicker.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using SelectionChangedEventArgs = Syncfusion.SfPicker.XForms.SelectionChangedEventArgs;
 
 namespace MobileControls.ContentViews
 {
@@ -26,7 +27,7 @@ namespace MobileControls.ContentViews
             }
             catch (Exception exception)
             {
-                Logger.LogException(exception);
+                Logger.LogException(exception, this);
             }
         }
     }

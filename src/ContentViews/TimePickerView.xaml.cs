@@ -46,7 +46,7 @@ namespace MobileControls.ContentViews
             }
             catch (Exception exc)
             {
-                Logger.LogException(exc);
+                Logger.LogException(exc, this);
             }
 
         }

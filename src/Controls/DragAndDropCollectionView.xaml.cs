@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using System.Timers;
 using System.Windows.Input;
 using MobileControls.Models;
-using Rg.Plugins.Popup.Extensions;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -385,7 +384,7 @@ namespace MobileControls.Controls
                         }
                         else
                         {
-                            child.GestureRecognizers.First().PanUpdated -= PanGestureRecognizer_PanUpdated;
+                            ((PanGestureRecognizer)child.GestureRecognizers.First()).PanUpdated -= PanGestureRecognizer_PanUpdated;
 
                             if (rootScroll.ScrollY - translatedChildRect.Height >= 0)
                             {
@@ -406,14 +405,14 @@ namespace MobileControls.Controls
 
                                 lastUpTranslationY = newTranslatedRect.Y;
 
-                                child.GestureRecognizers.First().PanUpdated += PanGestureRecognizer_PanUpdated;
+                                ((PanGestureRecognizer)child.GestureRecognizers.First()).PanUpdated += PanGestureRecognizer_PanUpdated;
                             }
                             else
                             {
                                 if (originalYUp == 0) originalYUp = translatedChildRect.Y;
 
                                 //Scroll to the very top where we are and we are at the top already
-                                child.GestureRecognizers.First().PanUpdated -= PanGestureRecognizer_PanUpdated;
+                                ((PanGestureRecognizer)child.GestureRecognizers.First()).PanUpdated -= PanGestureRecognizer_PanUpdated;
                                 rootScroll.ScrollToAsync(0, 0, true);
                                 await child.TranslateTo(child.TranslationX, child.TranslationY - (translatedChildRect.Y - rootScroll.Bounds.Y), 250);
                                 var newTranslatedRect = GetTranslatedRect(child);
@@ -426,7 +425,7 @@ namespace MobileControls.Controls
                                 }
 
                                 lastUpTranslationY = newTranslatedRect.Y;
-                                child.GestureRecognizers.First().PanUpdated += PanGestureRecognizer_PanUpdated;
+                                ((PanGestureRecognizer)child.GestureRecognizers.First()).PanUpdated += PanGestureRecognizer_PanUpdated;
 
                             }
                         }
@@ -456,7 +455,7 @@ namespace MobileControls.Controls
                                 else
                                 {
                                     if (originalYDown == 0) originalYDown = translatedChildRect.Y;
-                                    child.GestureRecognizers.First().PanUpdated -=
+                                    ((PanGestureRecognizer)child.GestureRecognizers.First()).PanUpdated -=
                                         PanGestureRecognizer_PanUpdated;
                                     rootScroll.ScrollToAsync(0, rootScroll.ScrollY + translatedChildRect.Height, true);
                                     await child.TranslateTo(child.TranslationX, child.TranslationY + translatedChildRect.Height, 250);
@@ -471,7 +470,7 @@ namespace MobileControls.Controls
                                     }
 
                                     lastDownTranslationY = newTranslatedRect.Y;
-                                    child.GestureRecognizers.First().PanUpdated += PanGestureRecognizer_PanUpdated;
+                                    ((PanGestureRecognizer)child.GestureRecognizers.First()).PanUpdated += PanGestureRecognizer_PanUpdated;
                                 }
                                 if (DeleteFrame != null)
                                 {

@@ -1,16 +1,12 @@
 using System;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using FFImageLoading.Forms;
 using MobileControls.Models;
-using MobileControls.Common.Interfaces;
 using MobileControls.Controls;
-using Prism.Common;
 using MobileControls.Models.Interfaces;
 using MobileControls.ViewModels.CommonPages;
 using Microsoft.AppCenter.Analytics;
-using MobileControls.Common.Media;
 using MobileControls.Common.Utils;
 using Rg.Plugins.Popup.Animations;
 using Rg.Plugins.Popup.Enums;

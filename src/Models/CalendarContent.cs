@@ -5,6 +5,7 @@ using Syncfusion.SfCalendar.XForms;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
+using SelectionMode = Syncfusion.SfCalendar.XForms.SelectionMode;
 
 namespace MobileControls.Models
 {

@@ -4,7 +4,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using Xamarin.CommunityToolkit.Helpers;
-using Xamarin.CommunityToolkit.Markup;
 using Xamarin.Forms;
 
 namespace MobileControls.Models

@@ -65,7 +65,7 @@ namespace MobileControls.Models
             }
             catch (Exception ex)
             {
-                Logger.LogException(ex);
+                Logger.LogException(ex, this);
             }
         }
 
@@ -83,11 +83,11 @@ namespace MobileControls.Models
             catch (FeatureNotSupportedException fbsEx)
             {
                 // Email is not supported on this device
-                Logger.LogException(fbsEx);
+                Logger.LogException(fbsEx, this);
             }
             catch (Exception ex)
             {
-                Logger.LogException(ex);
+                Logger.LogException(ex, this);
             }
         }
     }

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.CommunityToolkit.Helpers;
-using Xamarin.CommunityToolkit.Markup;
 using Xamarin.Forms;
 
 namespace MobileControls.Models

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
-using MobileControls.Common.Extensions;
 
 namespace MobileControls.Common.Utils
 {

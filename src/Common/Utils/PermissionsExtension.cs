@@ -21,7 +21,7 @@ namespace MobileControls.Common.Utils
         /// </summary>
         public static async Task<bool> IsLocationPermissionGranted()
         {
-            bool globalLocationServicesEnabled = DependencyService.Get<ILocationService>().IsGlobalLocationServiceEnabled();
+            bool globalLocationServicesEnabled = Xamarin.Forms.DependencyService.Get<ILocationService>().IsGlobalLocationServiceEnabled();
             if (!globalLocationServicesEnabled)
             {
                 return false;
@@ -43,7 +43,7 @@ namespace MobileControls.Common.Utils
         /// </summary>
         public static async Task<PermissionStatus> CheckAndRequestLocationPermission(bool request = true)
         {
-            bool globalLocationServicesEnabled = DependencyService.Get<ILocationService>().IsGlobalLocationServiceEnabled();
+            bool globalLocationServicesEnabled = Xamarin.Forms.DependencyService.Get<ILocationService>().IsGlobalLocationServiceEnabled();
             if (!globalLocationServicesEnabled)
             {
                 return PermissionStatus.Disabled;

@@ -28,7 +28,7 @@ namespace MobileControls.Common.Utils
         {
             if (Device.RuntimePlatform == Device.iOS || Device.RuntimePlatform == Device.Android)
             {
-                ci = DependencyService.Get<ILocalize>().GetCurrentCultureInfo();
+                ci = Xamarin.Forms.DependencyService.Get<ILocalize>().GetCurrentCultureInfo();
             }
         }
 
