@@ -36,7 +36,7 @@ namespace Prism.Navigation
 
         public bool TryGetValue<T>(string key, out T value)
         {
-            var found = TryGetValue(key, out object stored) && stored is T;
+            var found = base.TryGetValue(key, out object stored) && stored is T;
             value = found ? (T)stored : default(T);
             return found;
         }
