@@ -39,6 +39,8 @@ namespace MobileControls.Dialogs
                                 dialog.titleView.Padding = new Thickness(10,10,10,0);
                             }
                             dialog.titleView.Content = view;
+                            if (dialog.CommonDialogConfig.TitleBinding != null)
+                                view.BindingContext = dialog.CommonDialogConfig.TitleBinding;
                         }
 
                         if (dialog.CommonDialogConfig.TitleType == typeof(Label))

@@ -40,6 +40,23 @@ namespace MobileControls.Tests
             return (T)(Page)PopupNavigation.Instance.PopupStack.Last();
         }
 
+        /// <summary>Runs the action and returns what it wrote to the console.</summary>
+        public static string Console(System.Action action)
+        {
+            var output = new System.IO.StringWriter();
+            var standardOutput = System.Console.Out;
+            System.Console.SetOut(output);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                System.Console.SetOut(standardOutput);
+            }
+            return output.ToString();
+        }
+
         public static void Tap(View view)
         {
             var tap = view.GestureRecognizers.OfType<TapGestureRecognizer>().Single();

@@ -87,18 +87,9 @@ namespace MobileControls.Tests
         {
             var app = Host.Start();
             var dialog = app.Open<CommonDialog>("CommonDialog", "commonDialogConfig", Config(() => throw new InvalidOperationException("save failed")));
-            var console = new StringWriter();
-            Console.SetOut(console);
-            try
-            {
-                Host.Tap(Buttons(dialog)[1]);
-            }
-            finally
-            {
-                Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
-            }
-            Assert.Contains("Crashes error: InvalidOperationException: save failed", console.ToString());
-            Assert.Contains("MethodName=Config", console.ToString());
+            var console = Host.Console(() => Host.Tap(Buttons(dialog)[1]));
+            Assert.Contains("Crashes error: InvalidOperationException: save failed", console);
+            Assert.Contains("MethodName=Config", console);
         }
     }
 }
