@@ -60,6 +60,8 @@ namespace MobileControls.Tests
             Assert.Equal(LayoutOptions.Start, buttons[0].HorizontalOptions);
             Assert.Equal(LayoutOptions.Start, buttons[0].Children[0].HorizontalOptions);
             Assert.False(((CommonDialogConfig)dialog.CommonDialogConfig).ButtonsCentered);
+            Assert.Equal(-1, buttons[0].WidthRequest);
+            Assert.Equal(100, new Common.Converters.ButtonWidthConverter().Convert(300d, typeof(double), null, null));
         }
 
         [Fact]

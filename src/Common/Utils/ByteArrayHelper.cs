@@ -108,7 +108,7 @@ namespace MobileControls.Common.Utils
             var day = input[3];
             var hour = input[4];
             var minute = input[5];
-            var yearString = Convert.ToInt32(string.Format("{0}{1}",year,tyear));
+            var yearString = Convert.ToInt32(string.Format("{0}{1:00}",year,tyear));
 
             return new DateTime(yearString, month, day, hour, minute, 0);
         }
@@ -279,7 +279,7 @@ namespace MobileControls.Common.Utils
             var day = input[2];
             var hour = input[3];
             var minutes = input[4];
-            var yearString = Convert.ToInt32("20" + year);
+            var yearString = Convert.ToInt32("20" + year.ToString("00"));
             return new DateTime(yearString, month, day, hour, minutes, 0);
         }
 
@@ -292,7 +292,7 @@ namespace MobileControls.Common.Utils
             var hour = input[4];
             var minute = input[5];
             var second = input[7];
-            var yearString = Convert.ToInt32(string.Format("{0}{1}", year, tyear));
+            var yearString = Convert.ToInt32(string.Format("{0}{1:00}", year, tyear));
             return new DateTime(yearString, month, day, hour, minute, second);
         }
 
