@@ -5,9 +5,9 @@ using Xamarin.Forms;
 
 namespace Syncfusion.XForms.TextInputLayout
 {
-    public enum ContainerType { Filled, Outlined, None }
+    public enum ContainerType { Filled, Outlined }
 
-    public enum ViewPosition { Inside, Outside }
+    public enum ViewPosition { Inside }
 
     public class SfTextInputLayout : ContentView
     {

@@ -5,7 +5,7 @@ using Xamarin.Forms;
 
 namespace Syncfusion.SfCalendar.XForms
 {
-    public enum SelectionMode { SingleSelection, MultiSelection, RangeSelection }
+    public enum SelectionMode { SingleSelection, RangeSelection }
 
     public class SelectionRange
     {

@@ -49,14 +49,7 @@ namespace Xamarin.Essentials
 
     public sealed class DevicePlatform
     {
-        public static readonly DevicePlatform Android = new DevicePlatform("Android");
-        public static readonly DevicePlatform iOS = new DevicePlatform("iOS");
-
-        readonly string name;
-
-        DevicePlatform(string name) => this.name = name;
-
-        public override string ToString() => name;
+        public static readonly DevicePlatform Android = new DevicePlatform();
     }
 
     public static class DeviceInfo

@@ -24,12 +24,14 @@ namespace MobileControls.Tests
         public void DatePickerShowsTheDatesAsTextAndGivesTheChoiceBackAsADate()
         {
             var app = Host.Start();
-            Phone.Accessibility.Enabled = true;
             var content = CommonDialogContentTypes.GetDatePicker();
             content.DateCollection = new ObservableCollection<DateTime> { new DateTime(2026, 1, 1), new DateTime(2026, 1, 2) };
             var picker = Open<SfPicker>(app, content);
 
             Assert.Equal(new[] { "01 January 2026", "02 January 2026" }, picker.ItemsSource.Cast<string>());
+            picker.SelectedItem = "01 January 2026";
+            Assert.Empty(Phone.Accessibility.Texts);
+            Phone.Accessibility.Enabled = true;
             picker.SelectedItem = "02 January 2026";
             Assert.Equal(new DateTime(2026, 1, 2), content.SelectedDate);
             Assert.Equal(new[] { "02 January 2026" }, Phone.Accessibility.Texts);
