@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using MobileControls.Common;
@@ -30,6 +31,19 @@ namespace MobileControls.Tests
             Assert.True(content.ValidateProperties());
             Assert.False(content.Errors["EntryText"]);
             Assert.Empty(content.GetAllErrors());
+
+            content.EntryText = "";
+            content.IsValidationEnabled = false;
+            Assert.True(content.ValidateProperties());
+        }
+
+        [Fact]
+        public void SetAllErrorsReplacesTheErrors()
+        {
+            var content = new EntryContent();
+            content.SetAllErrors(new Dictionary<string, ReadOnlyCollection<string>> { { "EntryText", new ReadOnlyCollection<string>(new[] { "Taken" }) } });
+            Assert.True(content.Errors["EntryText"]);
+            Assert.Equal(new[] { "Taken" }, content.GetAllErrors()["EntryText"]);
         }
     }
 }

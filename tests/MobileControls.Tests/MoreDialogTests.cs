@@ -94,6 +94,7 @@ namespace MobileControls.Tests
             Assert.IsType<MobileControlsShowHidePassEffect>(entry.Effects.Single());
             Assert.Equal("ic_small_eye", ((FileImageSource)((Image)layout.LeadingView).Source).File);
             Assert.Same(app.Resources["mobileControlsRoundedEntry"], entry.Style);
+            Assert.Equal(KeyboardFlags.CapitalizeSentence, ((Xamarin.Forms.Internals.CustomKeyboard)entry.Keyboard).Flags);
             Assert.Same(app.Resources["mobileControlsSfRoundedEntry"], layout.Style);
             Assert.Equal(content.PlaceholderColor, entry.PlaceholderColor);
 
