@@ -16,6 +16,6 @@ namespace MobileControls.Controls
         /// <summary>
         /// The string is stored as given and nothing here parses it.
         /// </summary>
-        public BindableProperty TintColorHexProperty = BindableProperty.Create(nameof(TintColorHex), typeof(string), typeof(CustomSwitch), "#FFC81C5D", BindingMode.TwoWay);
+        public static readonly BindableProperty TintColorHexProperty = BindableProperty.Create(nameof(TintColorHex), typeof(string), typeof(CustomSwitch), "#FFC81C5D", BindingMode.TwoWay);
     }
 }

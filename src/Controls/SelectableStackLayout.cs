@@ -7,7 +7,7 @@ namespace MobileControls.Controls
     {
         public event EventHandler StackSelected;
 
-        public static BindableProperty StackObjectProperty = BindableProperty.Create("StackObject", typeof(Object), typeof(SelectableStackLayout), null);
+        public static BindableProperty StackObjectProperty = BindableProperty.Create("StackObject", typeof(Object), typeof(SelectableStackLayout), null, BindingMode.OneWay, null, SelectedChanged);
 
         public static BindableProperty SelectedObjectProperty = BindableProperty.Create("SelectedObject", typeof(Object), typeof(SelectableStackLayout), null, BindingMode.OneWay, null, SelectedChanged);
 

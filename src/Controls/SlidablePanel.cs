@@ -224,15 +224,19 @@ namespace MobileControls.Controls
                 await this.TranslateTo(0, MinimumYTranslation, 250);
             else
                 await this.TranslateTo(0, 0, 250);
+            y = this.TranslationY;
         }
 
         public async Task ClosePanelIfUsingWholeHeight()
         {
             if (this.Y + y <= 50)
+            {
                 if (minimumYTranslationEstablished)
                     await this.TranslateTo(0, MinimumYTranslation, 250);
                 else
                     await this.TranslateTo(0, 0, 250);
+                y = this.TranslationY;
+            }
         }
 
         /// <summary>
@@ -260,6 +264,7 @@ namespace MobileControls.Controls
                     else
                         this.TranslationY = 0;
                 }
+                y = this.TranslationY;
 
                 return true;
             }
@@ -291,6 +296,7 @@ namespace MobileControls.Controls
                     else
                         this.TranslationY = 0;
                 }
+                y = this.TranslationY;
 
                 return true;
             }

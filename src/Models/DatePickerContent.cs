@@ -74,7 +74,7 @@ namespace MobileControls.Models
                 {
                     return _selectedItem;
                 }
-                return DateTime.Parse((string)_selectedItem);
+                return DateTime.ParseExact((string)_selectedItem, DateFormat, null);
             }
             set
             {

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using MobileControls.Common;
 using MobileControls.Dialogs;
 using MobileControls.Models;
@@ -35,6 +37,24 @@ namespace MobileControls.Tests
             picker.SelectedItem = "02 January 2026";
             Assert.Equal(new DateTime(2026, 1, 2), content.SelectedDate);
             Assert.Equal(new[] { "02 January 2026" }, Phone.Accessibility.Texts);
+
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            try
+            {
+                content = CommonDialogContentTypes.GetDatePicker();
+                content.DateFormat = "dd/MM/yyyy";
+                content.DateCollection = new ObservableCollection<DateTime> { new DateTime(2027, 5, 3), new DateTime(2027, 5, 14) };
+                picker = Open<SfPicker>(app, content);
+                picker.SelectedItem = "03/05/2027";
+                Assert.Equal(new DateTime(2027, 5, 3), content.SelectedDate);
+                picker.SelectedItem = "14/05/2027";
+                Assert.Equal(new DateTime(2027, 5, 14), content.SelectedDate);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

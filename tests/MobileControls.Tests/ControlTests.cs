@@ -9,6 +9,7 @@ using MobileControls.Common.Validation;
 using MobileControls.Controls;
 using PhoneStandIn;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 using Xunit;
 
 namespace MobileControls.Tests
@@ -20,6 +21,7 @@ namespace MobileControls.Tests
             public object Selected { get; set; }
             public int MaxLength { get; set; }
             public ReadOnlyCollection<string> Errors { get; set; }
+            public string Hex { get; set; }
         }
 
         static T Show<T>(T view) where T : View
@@ -63,6 +65,8 @@ namespace MobileControls.Tests
             Assert.Equal(fullyOpen + 100, panel.TranslationY);
             Assert.True(panel.ClosePanelIfUsingHalfHeight(false).Result);
             Assert.Equal(closed, panel.TranslationY);
+            Pan(pill, -30);
+            Assert.Equal(closed - 30, panel.TranslationY);
 
             Pan(pill, 400);
             Assert.Equal(closed, panel.TranslationY);
@@ -95,6 +99,22 @@ namespace MobileControls.Tests
             Assert.Equal(1, selected);
             layout.BindingContext = new Model { Selected = new object() };
             Assert.Equal(Color.Transparent, layout.BackgroundColor);
+
+            // In a bound template the row's StackObject arrives after its SelectedObject.
+            var rows = new StackLayout();
+            var selectedRows = new List<object>();
+            BindableLayout.SetItemTemplate(rows, new DataTemplate(() =>
+            {
+                var row = new SelectableStackLayout { SelectedColor = Color.Red };
+                row.SetBinding(SelectableStackLayout.SelectedObjectProperty, new Binding(nameof(Model.Selected), source: new Model { Selected = "Hall" }));
+                row.SetBinding(SelectableStackLayout.StackObjectProperty, ".");
+                row.StackSelected += (sender, e) => selectedRows.Add(((SelectableStackLayout)sender).StackObject);
+                return row;
+            }));
+            BindableLayout.SetItemsSource(rows, new[] { "Kitchen", "Hall", "Garage" });
+            Show(rows);
+            Assert.Equal(new[] { Color.Transparent, Color.Red, Color.Transparent }, rows.Children.Select(row => row.BackgroundColor));
+            Assert.Equal(new object[] { "Hall" }, selectedRows);
         }
 
         [Fact]
@@ -183,11 +203,26 @@ namespace MobileControls.Tests
         {
             var entry = new Entry();
             entry.SetBinding(Validation.ErrorsProperty, nameof(Model.Errors));
-            Show(entry).BindingContext = new Model { Errors = new ReadOnlyCollection<string>(new[] { "Required" }) };
+            Show(entry).BindingContext = new Model { Errors = new ReadOnlyCollection<string>(new[] { "Too short" }) };
+            entry.BindingContext = new Model { Errors = new ReadOnlyCollection<string>(new[] { "Required" }) };
             Assert.IsType<MobileControlsBorderEffect>(entry.Effects.Single());
 
             entry.BindingContext = new Model { Errors = Validator.EmptyErrorsCollection };
             Assert.Empty(entry.Effects);
+        }
+
+        [Fact]
+        public void CustomSwitchBindsItsTintColourFromXaml()
+        {
+            var model = new Model { Hex = "#FF00FF00" };
+            var view = Show(new ContentView().LoadFromXaml(@"<ContentView xmlns='http://xamarin.com/schemas/2014/forms'
+                xmlns:controls='clr-namespace:MobileControls.Controls;assembly=MobileControls'>
+                <controls:CustomSwitch TintColorHex='{Binding Hex}' /></ContentView>"));
+            view.BindingContext = model;
+            var customSwitch = (CustomSwitch)view.Content;
+            Assert.Equal("#FF00FF00", customSwitch.TintColorHex);
+            customSwitch.TintColorHex = "#FF0000FF";
+            Assert.Equal("#FF0000FF", model.Hex);
         }
 
         [Fact]

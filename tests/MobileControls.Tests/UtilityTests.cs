@@ -56,7 +56,11 @@ namespace MobileControls.Tests
         public void ByteArrayHelperNumbers()
         {
             Assert.Equal(new byte[] { 21, 5 }, ByteArrayHelper.GetBytes(21.5));
+            Assert.Equal(new byte[] { 18, 75 }, ByteArrayHelper.GetBytes(18.75));
+            Assert.Equal(new byte[] { 21, 0 }, ByteArrayHelper.GetBytes(21.0));
             Assert.Equal(new byte[] { 21, 5 }, ByteArrayHelper.GetBytesForFlameConnect(21.5));
+            Assert.Equal(new byte[] { 5, 5 }, ByteArrayHelper.GetBytesForFlameConnect(5.5));
+            Assert.Equal(new byte[] { 1, 1 }, ByteArrayHelper.GetBytesForFlameConnect(1.1));
             Assert.Equal(21.5, ByteArrayHelper.ReadDouble(new byte[] { 21, 5 }));
             var culture = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
@@ -72,6 +76,8 @@ namespace MobileControls.Tests
 
             Assert.Equal(new byte[] { 2, 1 }, ByteArrayHelper.GetByteArrayForU16Int("258"));
             Assert.Equal("258", ByteArrayHelper.UInt16StringFromBytes(new byte[] { 2, 1 }));
+            Assert.Equal("513", ByteArrayHelper.UInt16StringFromBytes(ByteArrayHelper.GetByteArrayForU16Int("513")));
+            Assert.Equal("40000", ByteArrayHelper.UInt16StringFromBytes(ByteArrayHelper.GetByteArrayForU16Int("40000")));
             Host.Start();
             Assert.Contains("Crashes error: FormatException", Host.Console(() => Assert.Equal(new byte[2], ByteArrayHelper.GetByteArrayForU16Int("many"))));
             Assert.Equal(new byte[] { 1, 2 }, ByteArrayHelper.GetBytes((short)0x0201));

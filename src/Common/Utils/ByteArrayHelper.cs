@@ -194,7 +194,7 @@ namespace MobileControls.Common.Utils
         {
             var firstPart = (short)(input);
             short secondPart = 0;
-            var secoundPartString = input.ToString().Replace(firstPart + ".", string.Empty);
+            var secoundPartString = input == firstPart ? string.Empty : input.ToString().Replace(firstPart + ".", string.Empty);
             if (!string.IsNullOrEmpty(secoundPartString))
             {
                 secondPart =  Convert.ToInt16(secoundPartString);
@@ -209,7 +209,7 @@ namespace MobileControls.Common.Utils
         {
             var firstPart = (short)(input);
             short secondPart = 0;
-            var secoundPartString = input.ToString().Replace(firstPart.ToString(),string.Empty).Replace(".",string.Empty).Replace(",",string.Empty);
+            var secoundPartString = input.ToString().Substring(firstPart.ToString().Length).Replace(".",string.Empty).Replace(",",string.Empty);
             if (!string.IsNullOrEmpty(secoundPartString))
             {
                 secondPart =  Convert.ToInt16(secoundPartString);
@@ -345,7 +345,7 @@ namespace MobileControls.Common.Utils
         {
             try
             {
-                return BitConverter.ToInt16(bytes,0).ToString();
+                return BitConverter.ToUInt16(bytes,0).ToString();
             }
             catch (Exception ex)
             {

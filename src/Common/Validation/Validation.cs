@@ -1,8 +1,8 @@
 /*
  * Defines an attached Errors property that any bindable element can carry, and shows a view's
- * errors as a border. A non-empty list adds a MobileControlsBorderEffect and an empty list removes
- * one. The default is Validator.EmptyErrorsCollection, and the binding is one way, so values flow
- * from a source such as a view model.
+ * errors as a border. A non-empty list adds a MobileControlsBorderEffect unless the view has one,
+ * and an empty list removes it. The default is Validator.EmptyErrorsCollection, and the binding
+ * is one way, so values flow from a source such as a view model.
  */
 using MobileControls.Common.Effects;
 using System.Linq;
@@ -40,7 +40,8 @@ namespace MobileControls.Common.Validation
 
             if (errors.Any())
             {
-                view.Effects.Add(new MobileControlsBorderEffect());
+                if (!view.Effects.Any(e => e is MobileControlsBorderEffect))
+                    view.Effects.Add(new MobileControlsBorderEffect());
             }
             else
             {
