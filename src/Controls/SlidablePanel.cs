@@ -230,13 +230,7 @@ namespace MobileControls.Controls
         public async Task ClosePanelIfUsingWholeHeight()
         {
             if (this.Y + y <= 50)
-            {
-                if (minimumYTranslationEstablished)
-                    await this.TranslateTo(0, MinimumYTranslation, 250);
-                else
-                    await this.TranslateTo(0, 0, 250);
-                y = this.TranslationY;
-            }
+                await ClosePanel();
         }
 
         /// <summary>
