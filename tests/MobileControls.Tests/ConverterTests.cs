@@ -101,6 +101,9 @@ namespace MobileControls.Tests
             Assert.Equal("#FF70717D", Find<Label>(layout, "compareColor").Text);
             layout.BindingContext = new Model { Value = "" };
             Assert.Equal("same", Find<Label>(layout, "compareText").Text);
+            layout.BindingContext = new Model { Value = null };
+            Assert.Equal("#FF70717D", Find<Label>(layout, "compareColor").Text);
+            Assert.Equal("different", Find<Label>(layout, "compareText").Text);
 
             var item = new object();
             var converter = new Common.Converters.CompareToStringConverter { SameText = "same", DifferentText = "different" };

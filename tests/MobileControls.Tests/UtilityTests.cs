@@ -67,6 +67,8 @@ namespace MobileControls.Tests
             try
             {
                 Assert.Equal(21.5, ByteArrayHelper.ReadDoubleWithCulture(new byte[] { 21, 5 }));
+                Assert.Equal(21.5, ByteArrayHelper.ReadDouble(new byte[] { 21, 5 }));
+                Assert.Equal(new byte[] { 21, 5 }, ByteArrayHelper.GetBytes(21.5));
                 Assert.Equal(new byte[] { 21, 5 }, ByteArrayHelper.GetBytesForFlameConnect(21.5));
             }
             finally
@@ -97,6 +99,7 @@ namespace MobileControls.Tests
             Assert.Equal("abc", ByteArrayHelper.ReadString(new byte[] { 97, 98, 99, 0, 0 }));
             Assert.Equal("abc", ByteArrayHelper.StringFromBytes(ByteArrayHelper.GetBytes("abc")));
             Assert.True(ByteArrayHelper.AreArraysEqual(new byte[] { 1, 9, 3 }, new byte[] { 1, 7, 3 }, new List<int> { 1 }));
+            Assert.True(ByteArrayHelper.AreArraysEqual(new byte[] { 1, 9, 3, 8, 5 }, new byte[] { 1, 7, 3, 6, 5 }, new List<int> { 1, 3 }));
             Assert.False(ByteArrayHelper.AreArraysEqual(new byte[] { 1, 9, 3 }, new byte[] { 1, 7, 3 }));
         }
 
@@ -153,6 +156,10 @@ namespace MobileControls.Tests
             Assert.Contains($"ClassName={GetType()}, MethodName=LoggerSendsEventsAndErrorsToAppCenter", caller);
             Assert.Contains("extraInfo=retry 2", caller);
             Assert.Contains("Analytics event: late", caller);
+
+            Phone.Start(() => new UserApp { CurrentUserId = null });
+            Assert.Contains("CurrentUserId=,", Host.Console(() => Logger.LogEvent("Saved", "Save", "Settings")));
+            Assert.Contains("CurrentUserId=,", Host.Console(() => Logger.LogException(new TimeoutException("no reply"), "Read", "Device")));
         }
 
         [Fact]

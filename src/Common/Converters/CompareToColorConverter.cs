@@ -15,7 +15,7 @@ namespace MobileControls.Common.Converters
         {
             var firstValue = value as object;
             if (parameter is string)
-                return firstValue.ToString() == (string)parameter ? SameColor : DifferentColor;
+                return firstValue?.ToString() == (string)parameter ? SameColor : DifferentColor;
             else
                 return firstValue == parameter ? SameColor : DifferentColor;
         }

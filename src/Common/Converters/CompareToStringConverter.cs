@@ -19,7 +19,7 @@ namespace MobileControls.Common.Converters
             // String parameters match the value's text form, while other parameters match only the
             // same object reference.
             if (parameter is string)
-                return firstValue.ToString() == (string)parameter ? SameText : DifferentText;
+                return firstValue?.ToString() == (string)parameter ? SameText : DifferentText;
             else
                 return firstValue == parameter ? SameText : DifferentText;
         }

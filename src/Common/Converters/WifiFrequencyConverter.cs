@@ -38,7 +38,7 @@ namespace MobileControls.Common.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return new System.NotImplementedException();
+            throw new System.NotImplementedException();
         }
     }
 }

@@ -30,7 +30,7 @@ namespace MobileControls.Common.Utils
             List<int> removeIndexes)
         {
             var originalWithoutIndexes = original.ToList();
-            foreach (var index in removeIndexes)
+            foreach (var index in removeIndexes.OrderByDescending(i => i))
             {
                 originalWithoutIndexes.RemoveAt(index);
             }
@@ -38,7 +38,7 @@ namespace MobileControls.Common.Utils
             original = originalWithoutIndexes.ToArray();
 
             var newArrayWithoutIndexes = newArray.ToList();
-            foreach (var index in removeIndexes)
+            foreach (var index in removeIndexes.OrderByDescending(i => i))
             {
                 newArrayWithoutIndexes.RemoveAt(index);
             }
@@ -194,7 +194,7 @@ namespace MobileControls.Common.Utils
         {
             var firstPart = (short)(input);
             short secondPart = 0;
-            var secoundPartString = input == firstPart ? string.Empty : input.ToString().Replace(firstPart + ".", string.Empty);
+            var secoundPartString = input == firstPart ? string.Empty : input.ToString(CultureInfo.InvariantCulture).Replace(firstPart + ".", string.Empty);
             if (!string.IsNullOrEmpty(secoundPartString))
             {
                 secondPart =  Convert.ToInt16(secoundPartString);
@@ -307,7 +307,7 @@ namespace MobileControls.Common.Utils
             var firstPart = input[0].ToString();
             var secondPart = input[1].ToString();
             var handledInput = firstPart+"."+secondPart;
-            var returnValue = Convert.ToDouble(handledInput);
+            var returnValue = Convert.ToDouble(handledInput, CultureInfo.InvariantCulture);
 
             return returnValue;
         }

@@ -29,7 +29,7 @@ namespace MobileControls.Common.Utils
                 if (properties != null && properties.Any(x => x.Name == "CurrentUserId"))
                 {
                     currentUserId = properties.First(x => x.Name == "CurrentUserId").GetValue(Application.Current)
-                        .ToString();
+                        ?.ToString() ?? "";
                 }
 
                 if (properties != null && properties.Any(x => x.Name == "UserIsGuest"))
@@ -120,7 +120,7 @@ namespace MobileControls.Common.Utils
                 if (properties != null && properties.Any(x => x.Name == "CurrentUserId"))
                 {
                     currentUserId = properties.First(x => x.Name == "CurrentUserId").GetValue(Application.Current)
-                        .ToString();
+                        ?.ToString() ?? "";
                 }
 
                 if (properties != null && properties.Any(x => x.Name == "UserIsGuest"))
@@ -134,7 +134,8 @@ namespace MobileControls.Common.Utils
                     {"Date", DateTime.Now.ToString()},
                     {"ClassName", className},
                     {"MethodName", methodName},
-                    {"CurrentUserId", currentUserId}
+                    {"CurrentUserId", currentUserId},
+                    {"extraInfo", extraInfo}
 
 
                 };
