@@ -234,6 +234,11 @@ namespace MobileControls.Models
                 var horizontalOptions = (LayoutOptions)style.Setters.First(x => x.Property == View.HorizontalOptionsProperty).Value;
                 ButtonsCentered = horizontalOptions.Alignment == LayoutAlignment.Center && horizontalOptions.Expands;
             }
+            if (MobileControls.Application != null && MobileControls.Application.Resources.MergedDictionaries.Any(x => x.ContainsKey("mobileControlsDialogLines")))
+            {
+                var style = (Style)MobileControls.Application.Resources.MergedDictionaries.First(x => x.ContainsKey("mobileControlsDialogLines"))["mobileControlsDialogLines"];
+                ShowsLines = (bool)style.Setters.First(x => x.Property == VisualElement.IsVisibleProperty).Value;
+            }
             if (MobileControls.Application != null && MobileControls.Application.Resources.MergedDictionaries.Any(x => x.ContainsKey("mobileControlsDialogStyle")))
             {
                 var style = (Style)MobileControls.Application.Resources.MergedDictionaries.First(x => x.ContainsKey("mobileControlsDialogStyle"))["mobileControlsDialogStyle"];

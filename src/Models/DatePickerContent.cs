@@ -70,7 +70,7 @@ namespace MobileControls.Models
             {
                 var stackTrace = new StackTrace(true);
 
-                if (stackTrace.GetFrame(1).GetMethod().Name == "InternalInvoke")
+                if (_selectedItem == null || stackTrace.GetFrame(1).GetMethod().Name == "InternalInvoke")
                 {
                     return _selectedItem;
                 }

@@ -29,7 +29,7 @@ namespace MobileControls.Models
             get
             {
                 var stackTrace = new StackTrace(true);
-                if (stackTrace.GetFrame(1).GetMethod().Name == "InternalInvoke")
+                if (_selectedItem == null || stackTrace.GetFrame(1).GetMethod().Name == "InternalInvoke")
                     return _selectedItem;
 
                 else

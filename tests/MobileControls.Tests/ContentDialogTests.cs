@@ -27,6 +27,7 @@ namespace MobileControls.Tests
         {
             var app = Host.Start();
             var content = CommonDialogContentTypes.GetDatePicker();
+            Assert.Null(content.SelectedDate);
             content.DateCollection = new ObservableCollection<DateTime> { new DateTime(2026, 1, 1), new DateTime(2026, 1, 2) };
             var picker = Open<SfPicker>(app, content);
 
@@ -85,6 +86,7 @@ namespace MobileControls.Tests
             var app = Host.Start();
             Phone.Accessibility.Enabled = true;
             var content = CommonDialogContentTypes.GetTimePicker();
+            Assert.Null(content.SelectedTime);
             content.SelectedTime = new TimeSpan(9, 5, 0);
             var picker = Open<SfPicker>(app, content);
 

@@ -48,6 +48,8 @@ namespace MobileControls.Tests
             var separators = dialog.Descendants().OfType<BoxView>().Select(line => line.IsVisible);
             Assert.Equal(new[] { true, true, false }, separators);
 
+            Assert.Equal(Color.Black, new ContextDialogItem { Style = null }.TextColor);
+
             Host.Tap(rename);
             Assert.Equal(1, ran);
             Assert.Empty(PopupNavigation.Instance.PopupStack);

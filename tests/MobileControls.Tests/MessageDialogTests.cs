@@ -46,6 +46,10 @@ namespace MobileControls.Tests
             var buttons = Buttons(dialog);
             Assert.Equal(new[] { "No", "Yes" }, buttons.Select(button => ((Label)button.Children[0]).Text));
             Assert.Equal("Double tap to select", AutomationProperties.GetHelpText(buttons[1]));
+            Assert.Equal(170, ((CommonDialogViewModel)dialog.BindingContext).ButtonWidthRequest);
+            var plain = new DialogButton { Style = null };
+            Assert.Equal(Color.Black, plain.TextColor);
+            Assert.False(plain.IsBold);
 
             Host.Tap(buttons[1]);
             Assert.Equal(1, ran);

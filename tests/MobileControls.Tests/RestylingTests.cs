@@ -43,6 +43,7 @@ namespace MobileControls.Tests
             Assert.Equal(60, buttonRow.HeightRequest);
             Assert.Equal(8, buttonRow.Spacing);
             Assert.All(dialog.Descendants().OfType<BoxView>(), line => Assert.False(line.IsVisible));
+            Assert.False(new CommonDialogConfig(typeof(Label), "Message").ShowsLines);
         }
 
         [Fact]

@@ -63,7 +63,7 @@ namespace MobileControls.Model.ControlModels
         #endregion
 
         #region Constructor
-        public ContextDialogConfig([CallerMemberName] string senderMethod = "")
+        public ContextDialogConfig([CallerMemberName] string senderMethod = "") : this()
         {
             SenderMethod = senderMethod;
         }

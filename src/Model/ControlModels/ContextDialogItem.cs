@@ -26,11 +26,11 @@ namespace MobileControls.Model.ControlModels
             {
                 if (_TextColor != null) return _TextColor.Value;
 
-                if (Style.Setters.Any(x => x.Property == Label.TextColorProperty))
+                if (Style != null && Style.Setters.Any(x => x.Property == Label.TextColorProperty))
                 {
                     return (Color)Style.Setters.First(x => x.Property == Label.TextColorProperty).Value;
                 }
-                else if (Style.BasedOn != null)
+                else if (Style?.BasedOn != null)
                 {
                     Style BasedS = Style.BasedOn;
 

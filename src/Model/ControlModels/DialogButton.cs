@@ -46,10 +46,10 @@ namespace MobileControls.Model.ControlModels
                 if (_TextColor != null)
                     return _TextColor.Value;
 
-                if (Style.Setters.Any(x => x.Property == Label.TextColorProperty))
+                if (Style != null && Style.Setters.Any(x => x.Property == Label.TextColorProperty))
                     return (Color)Style.Setters.First(x => x.Property == Label.TextColorProperty).Value;
 
-                if (Style.BasedOn != null)
+                if (Style?.BasedOn != null)
                 {
                     var basedOnStyle = Style.BasedOn;
                     if (basedOnStyle.Setters.Any(x => x.Property == Label.TextColorProperty))
@@ -65,7 +65,7 @@ namespace MobileControls.Model.ControlModels
         {
             get
             {
-                if (Style.Setters.Any(x => x.Property == Label.FontAttributesProperty) && (FontAttributes)Style.Setters.First(x => x.Property == Label.FontAttributesProperty).Value == FontAttributes.Bold)
+                if (Style != null && Style.Setters.Any(x => x.Property == Label.FontAttributesProperty) && (FontAttributes)Style.Setters.First(x => x.Property == Label.FontAttributesProperty).Value == FontAttributes.Bold)
                     return true;
                 return _IsBold;
             }

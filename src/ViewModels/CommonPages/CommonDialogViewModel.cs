@@ -55,7 +55,7 @@ namespace MobileControls.ViewModels.CommonPages
 
                 double sumar = pantallaWidth / density;
 
-                return sumar - (20 / Buttons?.Count);
+                return (sumar - 20) / Buttons?.Count;
             }
         }
         #endregion
