@@ -16,6 +16,7 @@ namespace MobileControls.ContentViews
             base.OnBindingContextChanged();
             if (BindingContext is EntryContent content)
             {
+                entry.Effects.Clear();
                 foreach (var effect in content.Effects)
                 {
                     entry.Effects.Add(effect);

@@ -33,6 +33,11 @@ namespace MobileControls.Controls
         {
             var control = (DragAndDropCollectionView)bindable;
 
+            if (oldValue is INotifyCollectionChanged oldCollection)
+                oldCollection.CollectionChanged -= control.DragAndDropCollectionView_CollectionChanged;
+            else if (oldValue is System.ComponentModel.IBindingList oldBindingList)
+                oldBindingList.ListChanged -= control.ItemsList_ListChanged;
+
             if (newValue != null)
             {
                 if (newValue is INotifyCollectionChanged notifyCollection)
@@ -50,11 +55,17 @@ namespace MobileControls.Controls
 
         private void DragAndDropCollectionView_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            RefreshList();
+            if (DraggedView == null && (e.Action == NotifyCollectionChangedAction.Remove || e.Action == NotifyCollectionChangedAction.Reset))
+                PopulateCollection();
+            else
+                RefreshList();
         }
         private void ItemsList_ListChanged(object sender, System.ComponentModel.ListChangedEventArgs e)
         {
-            RefreshList();
+            if (DraggedView == null && (e.ListChangedType == System.ComponentModel.ListChangedType.ItemDeleted || e.ListChangedType == System.ComponentModel.ListChangedType.Reset))
+                PopulateCollection();
+            else
+                RefreshList();
         }
 
 
@@ -203,10 +214,13 @@ namespace MobileControls.Controls
                         });
                     }
 
-                    foreach (var view in from child in ViewList where child != DraggedView && child != IntersectedChild select child)
+                    Device.BeginInvokeOnMainThread(() =>
                     {
-                        ((Frame)view).BorderColor = Color.Black;
-                    }
+                        foreach (var view in from child in ViewList where child != DraggedView && child != IntersectedChild select child)
+                        {
+                            ((Frame)view).BorderColor = Color.Black;
+                        }
+                    });
                 }
                 catch(Exception exception)
                 {
@@ -256,6 +270,11 @@ namespace MobileControls.Controls
                     }
 
                     columnIndex++;
+                    if (columnIndex == ColumnNumber)
+                    {
+                        columnIndex = 0;
+                        rowIndex++;
+                    }
                     collectionRoot.Children.Add(thisFrame,
                         xconstraint,
                         yConstraint,
@@ -687,7 +706,7 @@ namespace MobileControls.Controls
                                     {
                                         var translatedRect = GetTranslatedRect(IntersectedChild);
                                         double newTranslatedX = 0;
-                                        double newTranslatedY = IntersectedChild.Y - (translatedChildRect.Width + translatedChildRect.Y);
+                                        double newTranslatedY = IntersectedChild.Y - (translatedChildRect.Height + translatedChildRect.Y);
 
                                         if (DraggedList.Count > 1)
                                         {
@@ -722,7 +741,7 @@ namespace MobileControls.Controls
                                     {
                                         var translatedRect = GetTranslatedRect(IntersectedChild);
                                         double newTranslatedX = 0;
-                                        double newTranslatedY = IntersectedChild.Y + (translatedChildRect.Width - translatedChildRect.Y);
+                                        double newTranslatedY = IntersectedChild.Y + (translatedChildRect.Height - translatedChildRect.Y);
 
                                         if (DraggedList.Count > 1)
                                         {
@@ -840,12 +859,12 @@ namespace MobileControls.Controls
                             if (IntersectedChild.Y > child.Y)
                             {
                                 intersectedChildNewTranslatedY = IntersectedChild.Y -
-                                                                 (translatedChildRect.Width + translatedChildRect.Y);
+                                                                 (translatedChildRect.Height + translatedChildRect.Y);
                             }
                             else
                             {
                                 intersectedChildNewTranslatedY = IntersectedChild.Y +
-                                                                 (translatedChildRect.Width -
+                                                                 (translatedChildRect.Height -
                                                                   translatedChildRect.Y);
 
                                 if (DraggedList.Count > 1)
@@ -1004,7 +1023,11 @@ namespace MobileControls.Controls
                             yConstraint = Constraint.RelativeToParent(parent => parent.Y + ViewSize.Height * thisRow);
                         }
                         columnIndex++;
-                        
+                        if (columnIndex == ColumnNumber)
+                        {
+                            columnIndex = 0;
+                            rowIndex++;
+                        }
 
                         collectionRoot.Children.Add(thisFrame,
                             xconstraint,
@@ -1114,7 +1137,7 @@ namespace MobileControls.Controls
                 ChildHasMoved(frame);
             }
 
-            if (e.StatusType == GestureStatus.Completed)
+            if (e.StatusType == GestureStatus.Completed || e.StatusType == GestureStatus.Canceled)
             {
                 foreach (var view in ViewList)
                     view.IsEnabled = false;
@@ -1212,6 +1235,7 @@ namespace MobileControls.Controls
                                 DraggedView.TranslateTo(0, 0, 250);
                                 IntersectedChild.TranslateTo(0, 0, 250);
                                 DraggedView = null;
+                                DeleteFrame.IsVisible = false;
                                 frame.BorderColor = Color.Black;
                                 ((Frame)IntersectedChild).BorderColor = Color.Black;
                                 DraggedList.Clear();
@@ -1439,12 +1463,12 @@ namespace MobileControls.Controls
 
                     if (intersectedChild.Y > frame.Y)
                     {
-                        output = frame.Y + frame.TranslationY + frame.Height > intersectedChild.Y + intersectedChild.TranslationY +
+                        output = output && frame.Y + frame.TranslationY + frame.Height > intersectedChild.Y + intersectedChild.TranslationY +
                             intersectedChild.Height * .5;
                     }
                     else
                     {
-                        output = frame.Y + frame.TranslationY - frame.Height < intersectedChild.Y + intersectedChild.TranslationY +
+                        output = output && frame.Y + frame.TranslationY - frame.Height < intersectedChild.Y + intersectedChild.TranslationY +
                           intersectedChild.Height * .5;
                     }
 

@@ -17,7 +17,7 @@ namespace MobileControls.Controls
         {
             var stackLayout = (SelectableStackLayout)bindable;
 
-            if (stackLayout.SelectedObject == null || stackLayout.StackObject == null || stackLayout.StackObject.GetType() != stackLayout.SelectedObject.GetType() || stackLayout.StackObject != stackLayout.SelectedObject)
+            if (stackLayout.SelectedObject == null || stackLayout.StackObject == null || stackLayout.StackObject.GetType() != stackLayout.SelectedObject.GetType() || !Equals(stackLayout.StackObject, stackLayout.SelectedObject))
             {
                 stackLayout.BackgroundColor = Color.Transparent;
             }

@@ -13,7 +13,7 @@ namespace MobileControls.Controls
         {
             var c = (SingleOpenExpander)bindable;
             if (c.SelectedObject == null || c.ExpanderObject == null
-                || (c.ExpanderObject.GetType() == c.SelectedObject.GetType() && c.ExpanderObject != c.SelectedObject))
+                || (c.ExpanderObject.GetType() == c.SelectedObject.GetType() && !Equals(c.ExpanderObject, c.SelectedObject)))
             {
                 c.IsExpanded = false;
             }

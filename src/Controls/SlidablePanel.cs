@@ -124,6 +124,11 @@ namespace MobileControls.Controls
 
         private static void ContentChangedEvent(BindableObject bindable, object oldValue, object newValue)
         {
+            if (oldValue is View oldView)
+            {
+                ((SlidablePanel)bindable).ContentLayout.Children.Remove(oldView);
+                oldView.SizeChanged -= Content_SizeChanged;
+            }
             if (newValue != null)
             {
                 var container = (SlidablePanel)bindable;

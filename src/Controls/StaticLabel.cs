@@ -5,7 +5,7 @@ namespace MobileControls.Controls
     public class StaticLabel : Xamarin.Forms.Label
     {
         public static readonly BindableProperty StaticSizeProperty =
-            BindableProperty.Create("StaticSize", typeof(double), typeof(double), 15.0);
+            BindableProperty.Create("StaticSize", typeof(double), typeof(StaticLabel), 15.0);
 
         public double StaticSize
         {

@@ -82,6 +82,11 @@ namespace MobileControls.Tests
             Pan(pill, -300);
             panel.ClosePanel().Wait();
             Assert.Equal(closed, panel.TranslationY);
+
+            var replacement = new BoxView { HeightRequest = 100 };
+            panel.PanelContent = replacement;
+            Assert.DoesNotContain(content, ((StackLayout)panel.Content).Children);
+            Assert.Contains(replacement, ((StackLayout)panel.Content).Children);
         }
 
         [Fact]

@@ -58,6 +58,14 @@ namespace MobileControls.Tests
 
             items.Add("E");
             Assert.Equal(new Rectangle(10, 310, 130, 130), Frame(grid, "E").Bounds);
+            items.Remove("B");
+            Assert.Equal(new[] { "A", "C", "D", "E" }, Frames(grid).Select(frame => ((Label)frame.Content).Text));
+            Assert.Equal(new Rectangle(160, 10, 130, 130), Frame(grid, "C").Bounds);
+
+            grid.ViewSize = new Size(200, 200);
+            grid.PopulateCollection();
+            Assert.Equal(1, grid.ColumnNumber);
+            Assert.Equal(new Rectangle(10, 210, 180, 180), Frame(grid, "C").Bounds);
 
             var tap = Frame(grid, "C").GestureRecognizers.OfType<TapGestureRecognizer>().Single();
             tap.SendTapped(Frame(grid, "C"));
@@ -68,6 +76,11 @@ namespace MobileControls.Tests
         public void DropOnAnotherPlaceMovesTheItem()
         {
             var grid = Show();
+            var c = Frame(grid, "C");
+            var pan = (IPanGestureController)c.GestureRecognizers.OfType<PanGestureRecognizer>().Single();
+            pan.SendPanStarted(c, 1);
+            pan.SendPan(c, 0, 50, 1);
+            pan.SendPanCanceled(c, 1);
             Drag(Frame(grid, "A"), 150, 0);
             Assert.Equal(new[] { "B", "A", "C", "D" }, items);
         }
