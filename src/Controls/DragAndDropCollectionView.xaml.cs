@@ -118,7 +118,7 @@ namespace MobileControls.Controls
         private double lastUpTranslationY = 0;
 
         private Frame DeleteFrame;
-        private System.Timers.Timer HooverTimer;
+        private System.Timers.Timer HoverTimer;
         private View IntersectedChild;
         private List<View> DraggedList = new List<View>();
         private List<View> Moved = new List<View>();
@@ -136,8 +136,8 @@ namespace MobileControls.Controls
             AdjustedScreenWidth = width / density;
             DeviceDisplay.MainDisplayInfoChanged += DeviceDisplay_MainDisplayInfoChanged;
 
-            HooverTimer = new System.Timers.Timer(1000);
-            HooverTimer.Elapsed += HooverTimer_Elapsed;
+            HoverTimer = new System.Timers.Timer(1000);
+            HoverTimer.Elapsed += HoverTimer_Elapsed;
             rootScroll.LayoutChanged += RootScroll_LayoutChanged;
         }
 
@@ -170,7 +170,7 @@ namespace MobileControls.Controls
                 PopulateCollection();
         }
 
-        private async void HooverTimer_Elapsed(object sender, ElapsedEventArgs e)
+        private async void HoverTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
             if (IntersectedChild != null && DraggedView != null)
             {
@@ -941,7 +941,7 @@ namespace MobileControls.Controls
                             }
                         }
                     }
-                    HooverTimer.Start();
+                    HoverTimer.Start();
                 }
                 else
                 {
@@ -1142,7 +1142,7 @@ namespace MobileControls.Controls
                 foreach (var view in ViewList)
                     view.IsEnabled = false;
 
-                HooverTimer.Stop();
+                HoverTimer.Stop();
                 startY = 0;
                 originalYUp = 0;
                 originalYDown = 0;
@@ -1248,7 +1248,7 @@ namespace MobileControls.Controls
                         }
                     }
 
-                //forcefully unhoover since if the user leaved fast the frame might hoover even after gesture ended
+                //forcefully unhover since if the user leaved fast the frame might hover even after gesture ended
                 ((Frame)frame).BorderColor = Color.Black;
                 if (IntersectedChild != null) ((Frame)IntersectedChild).BorderColor = Color.Black;
 

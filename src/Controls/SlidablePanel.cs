@@ -36,30 +36,30 @@ namespace MobileControls.Controls
             var density = Xamarin.Essentials.DeviceDisplay.MainDisplayInfo.Density;
             var screenHeight = Xamarin.Essentials.DeviceDisplay.MainDisplayInfo.Height;
             var width = Xamarin.Essentials.DeviceDisplay.MainDisplayInfo.Width;
-            var commandBarHeihgt = 0.0;
+            var commandBarHeight = 0.0;
             var statusbarHeight = 0.0;
             Platform = Xamarin.Essentials.DeviceInfo.Platform;
             if (Platform == DevicePlatform.Android)
             {
                 if (DependencyService.Get<IDisplayService>().HasSoftButtonBar())
                 {
-                    commandBarHeihgt = DependencyService.Get<IDisplayService>().GetSoftButtonsHeight() / density;
+                    commandBarHeight = DependencyService.Get<IDisplayService>().GetSoftButtonsHeight() / density;
                 }
                 if (DependencyService.Get<IDisplayService>().HasGestureBar())
                 {
-                    commandBarHeihgt = 25;
+                    commandBarHeight = 25;
                 }
             }
             else
             {
                 if (DependencyService.Get<IDisplayService>().HasGestureBar())
                 {
-                    commandBarHeihgt = DependencyService.Get<IDisplayService>().GetSoftButtonsHeight() / density;
+                    commandBarHeight = DependencyService.Get<IDisplayService>().GetSoftButtonsHeight() / density;
                 }
             }
 
             statusbarHeight = DependencyService.Get<IDisplayService>().GetStatusBarHeight() / density;
-            ScreenHeight = (screenHeight / density) - commandBarHeihgt - statusbarHeight;
+            ScreenHeight = (screenHeight / density) - commandBarHeight - statusbarHeight;
 
             ContentLayout = new StackLayout
             {

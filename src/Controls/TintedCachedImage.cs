@@ -19,21 +19,21 @@ namespace MobileControls.Controls
         private static void UpdateColor(BindableObject bindable, object oldColor, object newColor)
         {
             var ctrl = (TintedCachedImage)bindable;
-            var oldd = (Color)oldColor;
-            var newd = (Color)newColor;
+            var oldTint = (Color)oldColor;
+            var newTint = (Color)newColor;
 
-            if (newd == Color.Transparent)
+            if (newTint == Color.Transparent)
             {
                 if (ctrl.Transformations != null)
                     ctrl.Transformations = new List<ITransformation>();
                 return;
             }
 
-            if (oldd == Color.Transparent)
+            if (oldTint == Color.Transparent)
             {
                 var transformations = new List<ITransformation>();
 
-                var tintTrans = new TintTransformation((int)(newd.R * 255), (int)(newd.G * 255), (int)(newd.B * 255), (int)(newd.A * 255))
+                var tintTrans = new TintTransformation((int)(newTint.R * 255), (int)(newTint.G * 255), (int)(newTint.B * 255), (int)(newTint.A * 255))
                 {
                     EnableSolidColor = true
                 };
@@ -41,11 +41,11 @@ namespace MobileControls.Controls
                 transformations.Add(tintTrans);
                 ctrl.Transformations = transformations;
             }
-            else if (oldd != newd)
+            else if (oldTint != newTint)
             {
                 var transformations = new List<ITransformation>();
 
-                var tintTrans = new TintTransformation((int)(newd.R * 255), (int)(newd.G * 255), (int)(newd.B * 255), (int)(newd.A * 255))
+                var tintTrans = new TintTransformation((int)(newTint.R * 255), (int)(newTint.G * 255), (int)(newTint.B * 255), (int)(newTint.A * 255))
                 {
                     EnableSolidColor = true
                 };

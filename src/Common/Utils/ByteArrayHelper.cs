@@ -102,15 +102,15 @@ namespace MobileControls.Common.Utils
         }
         public static DateTime ReadRtcDate(byte[] input) 
         {
-            var year = input[0];
-            var tyear= input[1];
+            var century = input[0];
+            var year = input[1];
             var month = input[2];
             var day = input[3];
             var hour = input[4];
             var minute = input[5];
-            var yearString = Convert.ToInt32(string.Format("{0}{1:00}",year,tyear));
+            var fullYear = Convert.ToInt32(string.Format("{0}{1:00}",century,year));
 
-            return new DateTime(yearString, month, day, hour, minute, 0);
+            return new DateTime(fullYear, month, day, hour, minute, 0);
         }
         public static byte[] GetBytes(byte input)
         {
@@ -194,10 +194,10 @@ namespace MobileControls.Common.Utils
         {
             var firstPart = (short)(input);
             short secondPart = 0;
-            var secoundPartString = input == firstPart ? string.Empty : input.ToString(CultureInfo.InvariantCulture).Replace(firstPart + ".", string.Empty);
-            if (!string.IsNullOrEmpty(secoundPartString))
+            var secondPartString = input == firstPart ? string.Empty : input.ToString(CultureInfo.InvariantCulture).Replace(firstPart + ".", string.Empty);
+            if (!string.IsNullOrEmpty(secondPartString))
             {
-                secondPart =  Convert.ToInt16(secoundPartString);
+                secondPart =  Convert.ToInt16(secondPartString);
             }
             
             var returnBytes = new[] { (byte)firstPart, (byte)secondPart};
@@ -209,10 +209,10 @@ namespace MobileControls.Common.Utils
         {
             var firstPart = (short)(input);
             short secondPart = 0;
-            var secoundPartString = input.ToString().Substring(firstPart.ToString().Length).Replace(".",string.Empty).Replace(",",string.Empty);
-            if (!string.IsNullOrEmpty(secoundPartString))
+            var secondPartString = input.ToString().Substring(firstPart.ToString().Length).Replace(".",string.Empty).Replace(",",string.Empty);
+            if (!string.IsNullOrEmpty(secondPartString))
             {
-                secondPart =  Convert.ToInt16(secoundPartString);
+                secondPart =  Convert.ToInt16(secondPartString);
             }
 
             var returnBytes = new[] { (byte)firstPart, (byte)secondPart};
@@ -279,21 +279,21 @@ namespace MobileControls.Common.Utils
             var day = input[2];
             var hour = input[3];
             var minutes = input[4];
-            var yearString = Convert.ToInt32("20" + year.ToString("00"));
-            return new DateTime(yearString, month, day, hour, minutes, 0);
+            var fullYear = Convert.ToInt32("20" + year.ToString("00"));
+            return new DateTime(fullYear, month, day, hour, minutes, 0);
         }
 
         public static DateTime ReadRtcDateWithSeconds(byte[] input)
         {
-            var year = input[0];
-            var tyear = input[1];
+            var century = input[0];
+            var year = input[1];
             var month = input[2];
             var day = input[3];
             var hour = input[4];
             var minute = input[5];
             var second = input[7];
-            var yearString = Convert.ToInt32(string.Format("{0}{1:00}", year, tyear));
-            return new DateTime(yearString, month, day, hour, minute, second);
+            var fullYear = Convert.ToInt32(string.Format("{0}{1:00}", century, year));
+            return new DateTime(fullYear, month, day, hour, minute, second);
         }
 
 

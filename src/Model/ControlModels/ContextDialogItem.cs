@@ -32,11 +32,11 @@ namespace MobileControls.Model.ControlModels
                 }
                 else if (Style?.BasedOn != null)
                 {
-                    Style BasedS = Style.BasedOn;
+                    Style basedOnStyle = Style.BasedOn;
 
-                    if (BasedS.Setters.Any(x => x.Property == Label.TextColorProperty))
+                    if (basedOnStyle.Setters.Any(x => x.Property == Label.TextColorProperty))
                     {
-                        return (Color)BasedS.Setters.First(x => x.Property == Label.TextColorProperty).Value;
+                        return (Color)basedOnStyle.Setters.First(x => x.Property == Label.TextColorProperty).Value;
                     }
                     else
                     {

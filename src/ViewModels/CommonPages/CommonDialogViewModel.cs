@@ -51,11 +51,11 @@ namespace MobileControls.ViewModels.CommonPages
             get
             {
                 var density = DeviceDisplay.MainDisplayInfo.Density;
-                var pantallaWidth = DeviceDisplay.MainDisplayInfo.Width;
+                var screenWidth = DeviceDisplay.MainDisplayInfo.Width;
 
-                double sumar = pantallaWidth / density;
+                double adjustedScreenWidth = screenWidth / density;
 
-                return (sumar - 20) / Buttons?.Count;
+                return (adjustedScreenWidth - 20) / Buttons?.Count;
             }
         }
         #endregion
