@@ -1249,7 +1249,7 @@ namespace MobileControls.Controls
                     }
 
                 //forcefully unhover since if the user leaved fast the frame might hover even after gesture ended
-                ((Frame)frame).BorderColor = Color.Black;
+                frame.BorderColor = Color.Black;
                 if (IntersectedChild != null) ((Frame)IntersectedChild).BorderColor = Color.Black;
 
                 var translatedChildRect = GetTranslatedRect(frame);

@@ -187,7 +187,7 @@ namespace MobileControls.Controls
                     if (!container.minimumYTranslationEstablished && container.ScreenHeight - (container.Y + container.TranslationY) > container.contentHeight)
 
                     {
-                        container.MinimumYTranslation = container.ScreenHeight - container.Y - (double)container.contentHeight.Value - padding;
+                        container.MinimumYTranslation = container.ScreenHeight - container.Y - container.contentHeight.Value - padding;
                         container.minimumYTranslationEstablished = true;
                     }
                     else

@@ -53,7 +53,7 @@ namespace MobileControls.Dialogs
                             else
                             {
                                 dialog.rootLayout.Padding = 0;
-                                (dialog.titleView).IsVisible = false;
+                                dialog.titleView.IsVisible = false;
                             }
                         }
 
@@ -95,7 +95,7 @@ namespace MobileControls.Dialogs
                                     dialog.icon.Source = ImageSource.FromFile(dialog.CommonDialogConfig.Image);
                                 }
                                 else
-                                    (dialog.icon).IsVisible = false;
+                                    dialog.icon.IsVisible = false;
 
                                 if (view.WidthRequest > 0)
                                 {

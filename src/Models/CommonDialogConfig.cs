@@ -198,7 +198,7 @@ namespace MobileControls.Models
         {
             ContentBinding = commonDialogContent;
             SenderName = senderName;
-            ContentType = ((ICommonDialogContent)ContentBinding).ViewType;
+            ContentType = commonDialogContent.ViewType;
             if (MobileControls.Application != null && MobileControls.Application.Resources.MergedDictionaries.Any(x => x.ContainsKey("mobileControlsCommonDialogButtonStack")))
             {
                 var style = (Style)MobileControls.Application.Resources.MergedDictionaries.First(x => x.ContainsKey("mobileControlsCommonDialogButtonStack"))["mobileControlsCommonDialogButtonStack"];

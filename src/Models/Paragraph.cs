@@ -17,7 +17,7 @@ namespace MobileControls.Models
         {
             get
             {
-                return OpenLinkCommand != null ? true : false;
+                return OpenLinkCommand != null;
             }
         }
         public string Text { get; set; }

@@ -58,19 +58,16 @@ namespace MobileControls.Models
             }
             set
             {
-                TimeSpan timeSpan;
-
                 switch (value)
                 {
-                    case TimeSpan version:
+                    case TimeSpan timeSpan:
                         {
-                            timeSpan = (TimeSpan)value;
                             var collection = new ObservableCollection<object>();
 
                             if (IsTwentyFourHourFormat)
                             {
-                                collection.Add(((TimeSpan)value).Hours.ToString("00"));
-                                collection.Add(((TimeSpan)value).Minutes.ToString("00"));
+                                collection.Add(timeSpan.Hours.ToString("00"));
+                                collection.Add(timeSpan.Minutes.ToString("00"));
                             }
                             else
                             {

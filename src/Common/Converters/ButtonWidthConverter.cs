@@ -25,7 +25,7 @@ namespace MobileControls.Common.Converters
 						// three buttons gives 100 each; otherwise -1 is returned.
 						if (viewModel.CommonDialogConfig.ButtonsCentered)
 						{
-							return (double)value / ((CommonDialogViewModel)((CommonDialog)parameter).BindingContext).Buttons.Count;
+							return (double)value / viewModel.Buttons.Count;
 						}
 						else
 						{

@@ -13,11 +13,10 @@ namespace MobileControls.Common.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            var firstValue = value as object;
             if (parameter is string)
-                return firstValue?.ToString() == (string)parameter ? SameColor : DifferentColor;
+                return value?.ToString() == (string)parameter ? SameColor : DifferentColor;
             else
-                return firstValue == parameter ? SameColor : DifferentColor;
+                return value == parameter ? SameColor : DifferentColor;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

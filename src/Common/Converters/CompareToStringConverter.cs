@@ -15,13 +15,12 @@ namespace MobileControls.Common.Converters
 
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            var firstValue = value as object;
             // String parameters match the value's text form, while other parameters match only the
             // same object reference.
             if (parameter is string)
-                return firstValue?.ToString() == (string)parameter ? SameText : DifferentText;
+                return value?.ToString() == (string)parameter ? SameText : DifferentText;
             else
-                return firstValue == parameter ? SameText : DifferentText;
+                return value == parameter ? SameText : DifferentText;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

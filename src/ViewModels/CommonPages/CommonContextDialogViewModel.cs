@@ -96,12 +96,12 @@ namespace MobileControls.ViewModels.CommonPages
                 try
                 {
                     Page curPage = MobileControls.Application.MainPage.Navigation.NavigationStack.Last();
-                    global::MobileControls.Common.Utils.Logger.LogException(ex, ContextConfig.SenderMethod, curPage?.BindingContext?.GetType().Name, string.Format("Selected Option: {0}", contextItem.Text));
+                    Logger.LogException(ex, ContextConfig.SenderMethod, curPage?.BindingContext?.GetType().Name, string.Format("Selected Option: {0}", contextItem.Text));
                     curPage = null;
                 }
                 catch
                 {
-                    global::MobileControls.Common.Utils.Logger.LogException(ex, "ExecuteContextItem", "CommonContextDialogViewModel", "");
+                    Logger.LogException(ex, "ExecuteContextItem", "CommonContextDialogViewModel", "");
                 }
             }
             finally

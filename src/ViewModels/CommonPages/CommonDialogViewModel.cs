@@ -125,12 +125,12 @@ namespace MobileControls.ViewModels.CommonPages
                 try
                 {
                     Page curPage = MobileControls.Application.MainPage.Navigation.NavigationStack.Last();
-                    global::MobileControls.Common.Utils.Logger.LogException(ex, CommonDialogConfig.SenderName, curPage?.BindingContext?.GetType().Name, $"Selected Option: {dialogButton.ButtonText}");
+                    Logger.LogException(ex, CommonDialogConfig.SenderName, curPage?.BindingContext?.GetType().Name, $"Selected Option: {dialogButton.ButtonText}");
                     curPage = null;
                 }
                 catch
                 {
-                    global::MobileControls.Common.Utils.Logger.LogException(ex, "ExecuteButtonTapped", "CommonDialogViewModel", "");
+                    Logger.LogException(ex, "ExecuteButtonTapped", "CommonDialogViewModel", "");
                 }
             }
             finally
