@@ -131,7 +131,6 @@ namespace MobileControls.Controls
             InitializeComponent();
 
             var width = DeviceDisplay.MainDisplayInfo.Width;
-            var height = DeviceDisplay.MainDisplayInfo.Height;
             var density = DeviceDisplay.MainDisplayInfo.Density;
             AdjustedScreenWidth = width / density;
             DeviceDisplay.MainDisplayInfoChanged += DeviceDisplay_MainDisplayInfoChanged;
@@ -162,7 +161,6 @@ namespace MobileControls.Controls
         private void DeviceDisplay_MainDisplayInfoChanged(object sender, DisplayInfoChangedEventArgs e)
         {
             var width = e.DisplayInfo.Width;
-            var height = e.DisplayInfo.Height;
             var density = e.DisplayInfo.Density;
             AdjustedScreenWidth = width / density;
 
@@ -620,14 +618,12 @@ namespace MobileControls.Controls
 
                                 if (IntersectedChild.X > child.X)
                                 {
-                                    var translatedRect = GetTranslatedRect(IntersectedChild);
                                     var newTranslatedX = IntersectedChild.X - (translatedChildRect.Width + translatedChildRect.X);
                                     var newTranslatedY = 0.0;
                                     IntersectedChild.TranslateTo(newTranslatedX, newTranslatedY, 250);
                                 }
                                 else
                                 {
-                                    var translatedRect = GetTranslatedRect(IntersectedChild);
                                     var newTranslatedX = IntersectedChild.X + (translatedChildRect.Width - translatedChildRect.X);
                                     var newTranslatedY = 0.0;
                                     IntersectedChild.TranslateTo(newTranslatedX, newTranslatedY, 250);
